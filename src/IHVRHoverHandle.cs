@@ -1,0 +1,6 @@
+using UnityEngine.EventSystems;
+
+public interface IHVRHoverHandle : IEventSystemHandler
+{
+    void OnHvrPointerHover(PointerEventData eventData);
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using LightCore;
+
+namespace LightCore
+{
+    public enum UIBaseType
+    {
+        Page,
+        PopWindow,
+    }
+}

@@ -1,0 +1,5 @@
+public enum RunType
+{
+    ResourceLoad = 0,
+    AssetBundleLoad
+};
