@@ -27,13 +27,13 @@ public class LanguageJudge
     }
 
     //如果是中文 去掉中间存在的空格
-    public static void DeleteSpaceOfChinese(string content)
+    public static string DeleteSpaceOfChinese(string content)
     {
         bool isChinese = IsContainChinese(content);
         if (isChinese)
         {
-            content.Replace(" ", deleteSpace);
+            return content.Replace(" ", deleteSpace);
         }
-
+        return content;
     }
 }

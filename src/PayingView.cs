@@ -4,7 +4,6 @@ using LightCore;
 using UnityEngine;
 using UnityEngine.UI;
 using VRPayScripts.Common;
-using VRPayScripts.Loader;
 using VRPayScripts.Pay;
 using Object = System.Object;
 

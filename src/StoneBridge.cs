@@ -73,7 +73,7 @@ public class StoneBridge : MonoBehaviour
     /// </summary>
     /// <param name="actionUri">ACTIONURL</param>
     /// <param name="paramsFromUnity">传入string类型的数据</param>
-    public void StartCommand(string actionUri, string paramsFromUnity)
+    public void StartCommand(string actionUri, string paramsFromUnity = null)
     {
         // Null object and method names mean this command has no callback target.
         StartCommand(null, null, actionUri, paramsFromUnity);
@@ -251,12 +251,14 @@ public class StoneBridge : MonoBehaviour
     public void OnQueryPayResult(string message)
     {
         Log.Info(Tag, TAGMessage.QueryPayResultBack);
-        // The same rule applies here: the query result is lost once the password page is no longer
-        // current.
         if (UIPage.CurrentPage is UIPassWord)
         {
             UIPassWord pwd = UIPage.CurrentPage as UIPassWord;
             pwd.OnQueryPayResult(message);
+        }
+        else
+        {
+            QueryPayResult.GetInstance().OnQueryPayResult(message);
         }
     }
 }

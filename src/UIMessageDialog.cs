@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System;
 using VRPayScripts.Common;
 using VRPayScripts.Pay;
-using VRPayScripts.Payaccount;
 /// <summary>
 /// dialog showing tips 
 /// </summary>
@@ -83,7 +82,7 @@ public class UIMessageDialog : LightCore.UIPage
     /// </summary>
     public void SetContent(string content, string errorCode)
     {
-        LanguageJudge.DeleteSpaceOfChinese(content);
+        content = LanguageJudge.DeleteSpaceOfChinese(content);
         _messageContent = content;
         rootContentFlag = true;
         this._errorCode = errorCode;

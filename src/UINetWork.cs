@@ -4,7 +4,6 @@ using LightCore;
 using VRPayScripts.Common;
 using Object = System.Object;
 using UnityEngine.UI;
-using VRPayScripts.Payaccount;
 using VRPayScripts.Pay;
 
 public class NetworkView

@@ -62,7 +62,7 @@ public class UIPaying : UIPage
     {
         view = new PayingView();
 
-        Model = (RectTransform)UIPool.LoadSync(GlobalConfigs.UIPaying);
+        Model = UIPool.LoadSync(GlobalConfigs.UIPaying);
         if (Model == null)
         {
             Log.Info(TAG, "model is null");
@@ -87,7 +87,7 @@ public class UIPaying : UIPage
     /// </summary>
     private void ReportShowCashier()
     {
-        ReportBiData.GetInstance().ExcuteReport<string, string, string, string>(
+        ReportBiData.GetInstance().ExcuteReport(
             "iap_payment_cashier",
             "iap_payment_lauch",
             null,
@@ -109,7 +109,7 @@ public class UIPaying : UIPage
 
     private void InitData()
     {
-        if (Application.platform == RuntimePlatform.AndroidPlayer)
+        if (Application.platform == RuntimePlatform.Android)
         {
             SetPayInfoData();
         }
@@ -149,7 +149,7 @@ public class UIPaying : UIPage
     /// </summary>
     private void AsignString()
     {
-        if (Application.platform == RuntimePlatform.AndroidPlayer)
+        if (Application.platform == RuntimePlatform.Android)
         {
             view.hwpay_app_name_HiPayment.text
                 = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_channel_title_overseas");
@@ -198,7 +198,7 @@ public class UIPaying : UIPage
     /// </summary>
     private void InitScroll(Transform tf)
     {
-        if (Application.platform == RuntimePlatform.AndroidPlayer)
+        if (Application.platform == RuntimePlatform.Android)
         {
             payTypeEntityList = QueryPayInfo.GetInstance().getPayTypeList();
         }
@@ -475,7 +475,7 @@ public class UIPaying : UIPage
     private void PrivacyLinkExit(ButtonEx btn, object data)
     {
         btn.Text.color = texTipStartColor;
-        btn.Text.fontSize = fontSize - 2;
+        btn.Text.fontSize = fontSize;
     }
 
     /// <summary>
@@ -589,7 +589,7 @@ public class UIPaying : UIPage
         {
             var wordTip = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_select_pay_channel_first");
             UIMessageDialog dialog = LoadPage<UIMessageDialog>();
-            dialog.SetContent("selectPayChannel", "30000");
+            dialog.SetContent(wordTip, "30000");
         }
         else
         {

@@ -39,7 +39,7 @@ public class UIPrivate : UIPopWindow
     {
         view = new PrivateView();
 
-        Model = (RectTransform)UIPool.LoadSync(GlobalConfigs.UIPrivate);
+        Model = UIPool.LoadSync(GlobalConfigs.UIPrivate);
         if (Model == null)
         {
             Log.Info(Tag, "model is null");
@@ -53,7 +53,7 @@ public class UIPrivate : UIPopWindow
 
         InitEvent();
 
-        if (Application.platform == RuntimePlatform.AndroidPlayer)
+        if (Application.platform == RuntimePlatform.Android)
         {
             SetLanguage();
         }

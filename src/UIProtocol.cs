@@ -18,176 +18,226 @@ public class ProtocolView
     public ScrollView scroll;                //滚动条
     public RectTransform scrollTfm;       //滚动条区域
 }
-/// <summary>
-/// 协议页面
-/// </summary>
 public class UIProtocol : UIPopWindow
 {
     private const string Tag = "UIProtocol";
-
     private ProtocolView view;
+    private string protocolString;
+    private Vector2 scrollSizeDelta = Vector2.zero;
 
+    private Color texTipColor = new Color(0, 0.42f, 0.87f, 1f);
 
-    /// <summary>
-    /// 协议页面的初始化
-    /// </summary>
+    public UIProtocol()
+    {
+    }
+
     public override void Initial(UIPage uipage, object dat = null)
     {
         view = new ProtocolView();
 
-        Model = (RectTransform)UIPool.LoadSync(GlobalConfigs.UIProtocol);
-        if (Model == null)
+        this.Model = UIPool.LoadSync(GlobalConfigs.UIProtocol);
+        if (this.Model == null)
         {
             Log.Info(Tag, "model is null");
             return;
         }
+
         base.Initial(uipage, dat);
 
-        var bgTfm = ElementGet.GetItemByPath<Transform>(Model.transform, "Bg", Tag);
+        Transform modTfm = this.Model.transform.Find("Bg");
 
-
-        InitElement(bgTfm);
-
+        InitElement(modTfm);
         InitEvent();
-
-        if (Application.platform == RuntimePlatform.AndroidPlayer)
+        if (Application.platform == RuntimePlatform.Android)
         {
             SetLanguage();
         }
-        else if (Application.platform == RuntimePlatform.WindowsPlayer)
-        {     
-            string path = AssetBundleMgr.FindObject<TextAsset>("jsons.unity3d", "disclaimer_zh_Hans_CN").text;
-            SetContent(path);
-        } 
+        else if (Application.platform == RuntimePlatform.WindowsEditor)
+        {
+            string configPath = "terms_zh_Hans_CN";
+            var localtext = AssetBundleMgr.FindObject<TextAsset>("jsons.unity3d", configPath);
+            SetContent(localtext.text);
+        }
+        HVRController.SwipeUpEvent += TouchSwipeUp;
+        HVRController.SwipeDownEvent += TouchSwipeDown;
     }
 
+    public override void Show(object obj = null)
+    {
+        base.Show(obj);
+        HVRController.SwipeUpEvent += TouchSwipeUp;
+        HVRController.SwipeDownEvent += TouchSwipeDown;
+    }
 
-    /// <summary>
-    /// 获取待赋值控件
-    /// </summary>
-    /// <param name="tfm"></param>
     private void InitElement(Transform tfm)
     {
         view.title = ElementGet.GetItemByPath<Text>(tfm, "TextProtocolTitle", Tag);
         view.itemText = ElementGet.GetItemByPath<Text>(tfm, "Item/Text", Tag);
         view.item = ElementGet.GetItemByPath<RectTransform>(tfm, "Item", Tag);
+
         view.backButton = ElementGet.GetItemByPath<ButtonEx>(tfm, "ButtonBack", Tag);
+
         view.scroll = ElementGet.GetItemByPath<ScrollView>(tfm, "ScrollView", Tag);
         view.content = view.scroll.content;
         view.scrollTfm = view.scroll.GetComponent<RectTransform>();
-
-        view.itemText.lineSpacing = 1.5f;
+        scrollSizeDelta = view.scrollTfm.sizeDelta;
     }
 
-
-    /// <summary>
-    /// 设置页面控件的事件
-    /// </summary>
     private void InitEvent()
     {
-        view.backButton.PointerClick = delegate (ButtonEx o, object e)
+        view.backButton.PointerClick = (ButtonEx o, object e) =>
         {
-
-            Log.Info(Tag, "BackButtonEvent");
             o.OnPointerExit(null);
-            this.Hide();
+            BackButtonEvent();
         };
-    }
-
-
-    /// <summary>
-    /// 设置协议内容
-    /// </summary>
-    /// <param name="message"></param>
-    public void SetContent(string message)
-    {
-        var strList = new List<string>();
-        strList.Add(message);
-
-        view.scroll.BindingData = strList;
-        view.scroll.ItemSize = o =>
+        view.backButton.isChangeScale = true;
+        view.backButton.isUsingAnimation = false;
+        var image = view.backButton.transform.Find("Image").GetComponent<Image>();
+        view.backButton.PointerEnter = (ButtonEx o, object e) =>
         {
-
-            view.itemText.text = strList[o];
-            var height = view.itemText.preferredHeight;
-            var width = view.scrollTfm.sizeDelta.x;
-            view.itemText.text = string.Empty;
-
-            return new Vector2(width, height);
+            image.color = texTipColor;
         };
-        view.scroll.UpdateItem = (o, d, t) =>
+        view.backButton.PointerExit = (ButtonEx o, object e) =>
         {
-
-            var text = t.Find("Text").GetComponent<Text>();
-            text.text = d as string;
+            image.color = new Color(1, 1, 1, 1);
         };
-        view.scroll.UpdateData();
     }
 
     public override void SetLanguage()
     {
-        string statement = StoneBridge.Instance.StartCommandSync(StoneCMD.RESOURCE_LOADER, "hwpay_overseas_agreement_name");
-
+        if (string.IsNullOrEmpty(protocolString))
+        {
+            protocolString = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_pay_notice_user_agree");
+        }
         if (view.title != null)
         {
-            view.title.text = statement;
+            view.title.text = protocolString;
         }
 
-        if (Application.platform == RuntimePlatform.AndroidPlayer)
-        {
-            string path = string.Empty;
-            string lan = DataCenter.language;
-            if (string.IsNullOrEmpty(lan))
-            {
-                Log.Info(Tag, "current language is null");
-                UITipsDialog uiTipsDialog = UIPage.CreatePage<UITipsDialog>();
-                uiTipsDialog.SetContent(
-                    "tipText",
-                    "tipConfirm",
-                    null,
-                    StoneBridge.Instance.StartCommandSync(StoneCMD.RESOURCE_LOADER, "hwpay_set_language"));
+        string configPath = string.Empty;
 
-                uiTipsDialog.ConfirmClick = delegate ()
-                {
-                    Application.Quit();
-                };
-                return;
-            }
-            path = GetPath(lan);
-            TextAsset text = AssetBundleMgr.FindObject<TextAsset>("jsons.unity3d", path);
-            if (text != null)
-            {
-                SetContent(text.text);
-            }
+        if (string.IsNullOrEmpty(DataCenter.language))
+        {
+            Log.Info(Tag, "current language is null");
+            return;
+        }
+
+        configPath = GetPath(DataCenter.language);
+
+        var localtext = AssetBundleMgr.FindObject<TextAsset>("jsons.unity3d", configPath);
+        if (localtext != null)
+        {
+            SetContent(localtext.text);
         }
     }
 
-
-    private String GetPath(string lan)
+    private string GetPath(string lan)
     {
-        string path = String.Empty;
+        string configPath = string.Empty;
+        //简体中文
         switch (lan)
         {
-            case VRPayConstants.ZH_CN:
-                path = "disclaimer_zh_Hans_CN";
-                break;
-            case VRPayConstants.ZH_HK:
-                path = "disclaimer-zh-hk";
-                break;
-            case VRPayConstants.ZH_TW:
-                path = "disclaimer-zh-tw";
-                break;
-            case VRPayConstants.EN_CN:
-            case VRPayConstants.EN_US:
-                path = "disclaimer_en_US";
-                break;
-            case VRPayConstants.EN_GB:
-                path = "disclaimer_en_gb";
-                break;
+            case "zh_cn-CN":
+                {
+                    configPath = "terms_zh_Hans_CN";
+                    break;
+                }
+            //繁体中文(香港)
+            case "zh_hk-HK":
+                {
+                    configPath = "terms_zh_hk";
+                    break;
+                }
+            case "zh_tw-TW":
+                {
+                    configPath = "terms_zh_tw";
+                    break;
+                }
+            case "en_gb-GB":
+                {
+                    configPath = "terms_en_US";
+                    break;
+                }
+            case "en_cn-CN":
+            case "en_us-US":
+                {
+                    configPath = "terms_en_US";
+                    break;
+                }
             default:
-                path = "disclaimer_zh_Hans_CN";
-                break;
+                {
+                    configPath = "terms_zh_Hans_CN";
+                    break;
+                }
         }
-        return path;
+        return configPath;
+    }
+
+    public void SetContent(string message)
+    {
+        view.itemText.text = message;
+        List<string> strings = new List<string>();
+        strings.Add(message);
+        view.scroll.BindingData = strings;
+        view.scroll.ItemSize = (int o) =>
+        {
+            float y = view.itemText.preferredHeight;
+            float x = view.scrollTfm.sizeDelta.x;
+            view.itemText.text = string.Empty;
+            return new Vector2(x, y);
+        };
+
+        view.scroll.UpdateItem = (o, d, t) =>
+            {
+                //获取text组件
+                Text text = t.Find("Text").GetComponent<Text>();
+                text.text = d as string;
+                Vector2 tempSizeDelta = view.content.sizeDelta;
+                tempSizeDelta.y = text.preferredHeight;
+                view.content.sizeDelta = tempSizeDelta;
+            };
+        view.scroll.UpdateData(false);
+    }
+
+    private float itemStep => scrollSizeDelta.y * 0.4f / view.content.rect.y;
+
+    private void TouchSwipeUp()
+    {
+        view.scroll.verticalNormalizedPosition -= itemStep;
+
+        if (Math.Abs(view.scroll.verticalNormalizedPosition - 1) < 0.001f)
+        {
+            view.scroll.verticalNormalizedPosition = 1;
+        }
+
+        view.scroll.UpdateData(true);
+    }
+
+    private void TouchSwipeDown()
+    {
+        view.scroll.verticalNormalizedPosition += itemStep;
+
+        if (Math.Abs(view.scroll.verticalNormalizedPosition) < 0.001f)
+        {
+            view.scroll.verticalNormalizedPosition = 0;
+        }
+
+        view.scroll.UpdateData(true);
+    }
+
+    private void BackButtonEvent()
+    {
+        Log.Info(Tag, "BackButtonEvent");
+        Hide();
+
+        HVRController.SwipeUpEvent -= TouchSwipeUp;
+        HVRController.SwipeDownEvent -= TouchSwipeDown;
+
+        mainPage.Model.SetActive(true);
+
+        if (UIPage.CurrentPage is UIPaying)
+        {
+            (UIPage.CurrentPage as UIPaying).ReuseTouchEvent();
+        }
     }
 }

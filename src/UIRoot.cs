@@ -2,7 +2,6 @@ using System;
 using LightCore;
 using UnityEngine;
 using UnityEngine.UI;
-using VRPayBase;
 using VRPayScripts.Pay;
 
 

@@ -35,7 +35,7 @@ namespace LightCore {
         /// Leaves id at -1 and no update callback; taking the clock reading here means the first
         /// Update counts time from construction.
         /// </summary>
-        public TimerMission(float _duration, Action<object> _callback, object _dataContex) {
+        public TimerMission(float _duration, Action<object> _callback, object _dataContex = null) {
             duration = _duration;
             callback = _callback;
             dataContex = _dataContex;

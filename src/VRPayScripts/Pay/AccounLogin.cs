@@ -5,6 +5,7 @@
  * name is passed with the command as a string.
  */
 using System;
+using LightCore;
 using UnityEngine;
 using VRPayScripts.Common;
 

@@ -4,6 +4,7 @@
  * reply's message and reports the error to analytics under the cashier page id.
  */
 using System;
+using LightCore;
 using UnityEngine;
 using VRPayScripts.Common;
 

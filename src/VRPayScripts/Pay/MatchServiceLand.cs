@@ -4,6 +4,7 @@
  * opens no dialog for a false flag or an error response; those outcomes are only logged.
  */
 using System;
+using LightCore;
 using UnityEngine;
 using VRPayScripts.Common;
 

@@ -4,6 +4,7 @@
  * reports it under the cashier page id; with no network it shows UINetWork and sends nothing.
  */
 using System;
+using LightCore;
 using UnityEngine;
 using VRPayScripts.Common;
 

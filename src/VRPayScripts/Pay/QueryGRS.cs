@@ -5,6 +5,7 @@
  * pay-failed dialog and reports the error.
  */
 using System;
+using LightCore;
 using UnityEngine;
 using VRPayScripts.Common;
 

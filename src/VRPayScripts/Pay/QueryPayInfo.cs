@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using LightCore;
 using UnityEngine;
 using UnityEngine.UI;
 using VRPayScripts.Common;

@@ -5,6 +5,7 @@
  * opens a page.
  */
 using System;
+using LightCore;
 using UnityEngine;
 using VRPayScripts.Common;
 

@@ -4,6 +4,7 @@
  * with no network it shows UINetWork and the chain halts.
  */
 using System;
+using LightCore;
 using UnityEngine;
 using VRPayScripts.Common;
 

@@ -4,6 +4,7 @@
  * error is only logged.
  */
 using System;
+using LightCore;
 using UnityEngine;
 using VRPayScripts.Common;
 
