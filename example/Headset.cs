@@ -89,7 +89,10 @@ public class Headset
         }
     }
 
-    /// <summary>Runs one command, then frames until no reply is pending.</summary>
+    /// <summary>
+    /// Runs one command, then frames until no reply is pending. An exception in a handler is
+    /// logged, as Unity's event system does.
+    /// </summary>
     public void Run(string command)
     {
         try
@@ -107,7 +110,7 @@ public class Headset
         while (EngineHost.MessagesPending && !exited);
     }
 
-    /// <summary>An exception in a handler is logged, as Unity's event system does.</summary>
+    /// <summary>Turns one controller command into input.</summary>
     private void Control(string command)
     {
         string[] words = command.Trim().Split(' ', 2);
