@@ -704,7 +704,7 @@ namespace UnityEngine
             {
                 return new T[0];
             }
-            return Directory.GetFiles(atlas).OrderBy(f => f).Select(f => Assets.Load<T>(Path.ChangeExtension(f, null))).ToArray();
+            return Directory.GetFiles(atlas).OrderBy(f => f).Select(Assets.FromFile<T>).ToArray();
         }
     }
 
@@ -716,10 +716,13 @@ namespace UnityEngine
             string folder = Path.GetDirectoryName(path);
             string name = Path.GetFileName(path);
             string file = Directory.Exists(folder) ? Directory.GetFiles(folder).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name) : null;
-            if (file == null)
-            {
-                return null;
-            }
+            return file == null ? null : FromFile<T>(file);
+        }
+
+        /// <summary>The asset of type T that the file holds, named by the file.</summary>
+        internal static T FromFile<T>(string file) where T : Object
+        {
+            string name = Path.GetFileNameWithoutExtension(file);
             if (typeof(T) == typeof(GameObject))
             {
                 return PrefabReader.Read(file) as T;
