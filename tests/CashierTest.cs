@@ -48,6 +48,15 @@ public abstract class CashierTest : IDisposable
         return headset;
     }
 
+    /// <summary>Opens the password page for the selected channel and types the wallet's password.</summary>
+    protected void PayWithRightPassword(string payResult = null)
+    {
+        StartCashier();
+        Wallet.payResultForTests = payResult;
+        Run("click PayType/Button");
+        Type("135790");
+    }
+
     protected void Run(params string[] commands)
     {
         foreach (var command in commands)

@@ -32,14 +32,6 @@ public class JobTests : CashierTest
         }
     }
 
-    private void PayWithRightPassword(string payResult = null)
-    {
-        StartCashier();
-        Wallet.payResultForTests = payResult;
-        Run("click PayType/Button");
-        Type("135790");
-    }
-
     [Fact]
     public void Job01_StartLoadsBundlesSendsTheRootCheckAndTicksTimers()
     {

@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using VRPayScripts.Pay;
 using Xunit;
-using Wallet = com.galvorio.pay.vrpay.stone.StoneBridge;
 
 /// <summary>The rules, branches and error paths the jobs rest on.</summary>
 public class RuleTests : CashierTest
@@ -136,10 +135,7 @@ public class RuleTests : CashierTest
     [Fact]
     public void PayResult_UnpaidCodeWithAStringShowsThatString()
     {
-        StartCashier();
-        Wallet.payResultForTests = "{\"eventFlag\":false,\"returnCode\":\"900231\",\"returnDesc\":\"locked\"}";
-        Run("click PayType/Button");
-        Type("135790");
+        PayWithRightPassword("{\"eventFlag\":false,\"returnCode\":\"900231\",\"returnDesc\":\"locked\"}");
 
         Assert.Contains("MessageDialog/TextContent: The payment password is locked. Try again later.", Screen);
     }
