@@ -63,6 +63,7 @@ public class AudioMgr
                     _audioSources[i].Stop();
                 }
             }
+            _audioSources[index].clip = clip;
             _audioSources[index].Play();
         }
     }

@@ -41,6 +41,6 @@ public class CrashHandler : MonoBehaviour
     /// <param name="e"></param>
     void OnExceptionHandler(object sender, UnhandledExceptionEventArgs e)
     {
-        Log.Info(Tag, "UnhandledException: " + sender);
+        Log.Info(Tag, "UnhandledException: " + e.ExceptionObject);
     }
 }

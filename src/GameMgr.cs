@@ -2,7 +2,7 @@
  * Drives the app from one scene MonoBehaviour. Awake hands the UIPanel/Canvas transform and the
  * inspector-set runType to App.Init. Start loads the asset bundles, and in the callback passed to
  * the loader it starts the root check on Android and calls EntityResUtil.Init. Update ticks
- * TimerMgr and App every frame, and OnDestroy clears the timers and disposes App.
+ * TimerMgr and App every frame, and OnDestroy clears the timers, disposes App and stops the log echo.
  */
 using System;
 using LightCore;
@@ -68,5 +68,6 @@ public class GameMgr : MonoBehaviour
     {
         TimerMgr.ClearAll();
         App.Dispose();
+        Application.logMessageReceived -= HandlerException;
     }
 }

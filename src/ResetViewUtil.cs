@@ -8,6 +8,7 @@ public class ResetViewUtil
     private static ResetViewUtil inst;
 
     private const string Tag = "ResetViewUtil";
+    private const int HomeTimerId = 1;
     private bool isCanChangePos;    //HVR的Home键是否按下一秒并开始判断手柄的角度
 
     private Transform uiPanel;
@@ -59,7 +60,7 @@ public class ResetViewUtil
             TimerMgr.AddMission(new TimerMission(1.04f, (o) =>
             {
                 isCanChangePos = true;
-            }));
+            }, null, HomeTimerId));
         };
         HVRController.BtnHomePressed += () =>
         {
@@ -75,6 +76,7 @@ public class ResetViewUtil
                 dotAction(dotData);
             }
             isCanChangePos = false;
+            TimerMgr.DelteMission(HomeTimerId);
         };
     }
 
@@ -134,7 +136,7 @@ public class ResetViewUtil
 
     private bool IsAreaFit()
     {
-        while (false == IsPositionFit || false == IsAngleFit)
+        if (false == IsPositionFit || false == IsAngleFit)
         {
             uiPanel.position = mirrorTfm.position;
             uiPanel.eulerAngles = mirrorTfm.eulerAngles;

@@ -415,6 +415,7 @@ public class UIPassWord : UIPage
         {
             Log.Info(Tag, "network is unavailable");
             UIPage.LoadPage<UINetWork>(null);
+            return;
         }
 
         ulong currentTimeSec = TimeStamp();
@@ -483,6 +484,7 @@ public class UIPassWord : UIPage
             else
             {
                 Log.Info(Tag, "Call PayInterface Failed");
+                DealPayResultError(StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_returnCodex411112des"));
             }
         }
         catch (System.Exception e)

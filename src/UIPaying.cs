@@ -50,7 +50,7 @@ public class UIPaying : UIPage
     {
         get
         {
-            return 0.8f / itemDatas.Count;
+            return itemDatas.Count == 0 ? 0 : 0.8f / itemDatas.Count;
         }
     }
     private List<PayTypeEntity> payTypeEntityList = new List<PayTypeEntity>();//桌面创新渠道list
@@ -103,7 +103,7 @@ public class UIPaying : UIPage
         ReportBiData.GetInstance().ExcuteReport(
             "iap_payment_cashier",
            eventId,
-            selectedEntity.payType,
+            selectedEntity != null ? selectedEntity.payType : null,
             mPayData.requestId);
     }
 
@@ -200,7 +200,7 @@ public class UIPaying : UIPage
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            payTypeEntityList = QueryPayInfo.GetInstance().getPayTypeList();
+            payTypeEntityList = QueryPayInfo.GetInstance().getPayTypeList() ?? new List<PayTypeEntity>();
         }
         else if (Application.platform == RuntimePlatform.WindowsPlayer)
         {

@@ -181,6 +181,7 @@ public class UIProtocol : UIPopWindow
         view.scroll.BindingData = strings;
         view.scroll.ItemSize = (int o) =>
         {
+            view.itemText.text = strings[o];
             float y = view.itemText.preferredHeight;
             float x = view.scrollTfm.sizeDelta.x;
             view.itemText.text = string.Empty;

@@ -179,6 +179,10 @@ public class JobTests : CashierTest
         Run("click PayMessage/ButtonBack", "click yes");
         Assert.Contains(Sent, s => s.Contains("iap_payment_cashier_click_back"));
         Assert.Equal("ACTION_EXIT_PAY 30000", Sent.Last());
+
+        StartCashier(w => w["channels"] = new JsonArray());
+        Run("click PayMessage/ButtonBack", "click yes");
+        Assert.Equal("ACTION_EXIT_PAY 30000", Sent.Last());
     }
 
     [Fact]
@@ -190,8 +194,10 @@ public class JobTests : CashierTest
         Assert.Contains("1. This cashier lets you pay", Screen);
         Assert.DoesNotContain("Paying/", Screen);
         var agreement = Get<ScrollView>("UIPopWindow/Protocol/Bg/ScrollView");
+        float height = agreement.content.sizeDelta.y;
         Run("swipe down");
         Assert.Equal(0, agreement.verticalNormalizedPosition);
+        Assert.True(height > 0 && agreement.content.sizeDelta.y == height);
         Run("swipe up");
         Assert.Equal(1, agreement.verticalNormalizedPosition);
 
@@ -367,6 +373,10 @@ public class JobTests : CashierTest
         Assert.Equal("ACTION_EXIT_PAY 30000", Sent.Last());
         Assert.False(sources[0].isPlaying);
         Assert.True(sources[1].isPlaying);
+
+        var clip = new AudioClip();
+        AudioMgr.Inst.PlayAudio(clip, 1);
+        Assert.Same(clip, sources[1].clip);
     }
 
     [Fact]
@@ -442,6 +452,11 @@ public class JobTests : CashierTest
         Run("wait 0.1");
         Assert.Contains("ACTION_EXIT_PAY 30000", Sent);
         Assert.True(headset.exited);
+
+        Start(w => w["failing"]["ACTION_REQUEST_PERMISSION"] = "busy");
+        RequestPermission.GetInstance().StartRequestPermission();
+        Run("wait 0.1");
+        Assert.Contains("ACTION_EXIT_PAY 30000", Sent);
     }
 
     [Fact]

@@ -44,14 +44,21 @@ public class RuleTests : CashierTest
     }
 
     [Fact]
-    public void CashierData_PayTypeListThatIsNotJsonOpensNothing()
+    public void CashierData_FailureShowsPayFailedAPayTypeListThatIsNotJsonOpensNothingAndAnEmptyOneNoChannels()
     {
         Start(w => w["failing"]["ACTION_GET_CASHIER_COUNTER_DATA"] = "busy");
         Run("wait 0.1");
-        Assert.IsType<UILoading>(UIPage.CurrentPage);
+        Assert.Contains("MessageDialog/TextContent: Payment failed. Please try again later.", Screen);
+        Assert.Contains(Sent, s => s.StartsWith("ACTION_REPORT_BI") && s.Contains("\"errorTip\":\"Payment failed. Please try again later.\""));
+        var dialog = UIPage.CurrentPage;
 
         Reply("OnGetPayInfoResult", "{\"responseCode\":\"0\",\"message\":\"{\\\"payMsg\\\":\\\"{}\\\",\\\"payTypeList\\\":\\\"not json\\\",\\\"isSetPW\\\":\\\"true\\\"}\"}");
-        Assert.IsType<UILoading>(UIPage.CurrentPage);
+        Assert.Same(dialog, UIPage.CurrentPage);
+
+        Reply("OnGetPayInfoResult", "{\"responseCode\":\"0\",\"message\":\"{\\\"payMsg\\\":\\\"{}\\\",\\\"payTypeList\\\":\\\"\\\",\\\"isSetPW\\\":\\\"true\\\",\\\"isVRSign\\\":\\\"true\\\",\\\"isLessThanMaxLimit\\\":\\\"true\\\"}\"}");
+        Assert.IsType<UIPaying>(UIPage.CurrentPage);
+        Assert.Contains(Sent, s => s.Contains("iap_payment_lauch"));
+        Assert.Null(QueryPayInfo.GetInstance().getPayTypeList());
     }
 
     [Fact]
@@ -259,6 +266,12 @@ public class RuleTests : CashierTest
         EngineHost.Step(0.25f);
 
         Assert.Equal(new[] { "replacement" }, fired);
+
+        TimerMgr.AddMission(new TimerMission(0.25f, o => fired.Add("deleted by a callback"), null, 4));
+        TimerMgr.AddMission(new TimerMission(0.25f, o => { fired.Add("deleter"); TimerMgr.DelteMission(4); }, null, 5));
+        EngineHost.Step(0.25f);
+        EngineHost.Step(0.25f);
+        Assert.Equal(new[] { "replacement", "deleter" }, fired);
     }
 
     [Fact]

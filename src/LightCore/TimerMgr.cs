@@ -2,7 +2,7 @@
  * Keeps one shared static list of timer missions, advances each on every Update call and drops
  * those that report completion. Missions can also be removed or swapped by id, and ClearAll resets
  * every mission before emptying the list. All loops run from the end so RemoveAt can happen
- * mid-loop without skipping an entry.
+ * mid-loop without skipping an entry; Update walks a copy, so a callback may delete or clear missions.
  */
 using System.Collections.Generic;
 
@@ -20,11 +20,14 @@ namespace LightCore {
         }
 
         public static void Update() {
-            count = buffer.Count;
-            for (int i = count - 1; i >= 0; i--) {
-                buffer[i].Update();
-                if (buffer[i].isCompleted) {
-                    buffer.RemoveAt(i);
+            TimerMission[] missions = buffer.ToArray();
+            for (int i = missions.Length - 1; i >= 0; i--) {
+                if (!buffer.Contains(missions[i])) {
+                    continue;
+                }
+                missions[i].Update();
+                if (missions[i].isCompleted) {
+                    buffer.Remove(missions[i]);
                 }
             }
         }

@@ -143,7 +143,7 @@ namespace LightCore {
             }
 
             // 计时完成回调函数
-            if (currentTime >= duration) {
+            if (tempDelayTime <= 0 && currentTime >= duration) {
                 // callback函数
                 if (callback != null) {
                     callback(dataContex);

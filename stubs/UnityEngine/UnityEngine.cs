@@ -642,6 +642,7 @@ namespace UnityEngine
 
     public class AudioSource : MonoBehaviour
     {
+        public AudioClip clip;
         public bool isPlaying { get; private set; }
 
         public void Play()

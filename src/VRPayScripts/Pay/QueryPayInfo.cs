@@ -102,6 +102,11 @@ namespace VRPayScripts.Pay
                 else
                 {
                     Log.Info(Tag, "GetPayInfo responseCode ERROR");
+
+                    string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_pay_fail");
+                    UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
+                    dialog.SetContent(msg, "-1");
+                    ReportBiData.GetInstance().ExcuteReportErrors(ReportBiData.IAP_PAYMENT_CASHIER, msg);
                 }
             }
             catch (Exception e)
@@ -130,7 +135,7 @@ namespace VRPayScripts.Pay
             try
             {
                 _payMsg = JsonUtility.FromJson<PayMsgEntity>(payInfo.payMsg);
-                _payTypeList = JsonUtility.FromJson<PayChannelList>(payInfo.payTypeList);
+                _payTypeList = JsonUtility.FromJson<PayChannelList>(payInfo.payTypeList) ?? new PayChannelList();
                 _isSetPW = payInfo.isSetPW;
                 _signNo = payInfo.signNo;
                 _isVRSign = payInfo.isVRSign;

@@ -1,7 +1,7 @@
 /*
  * Asks the platform for storage-write permission and, if it is granted, starts the root check. The
  * request and the reply both use a '#'-separated list, one entry per permission, and a reply entry
- * of "-1" marks a refusal. Any refusal quits the cashier with code "30000".
+ * of "-1" marks a refusal. Any refusal, or an error reply, quits the cashier with code "30000".
  */
 using System.Text;
 using UnityEngine;
@@ -71,8 +71,8 @@ namespace VRPayScripts.Pay
 				}
 				else
 				{
-				    // An error code only logs, so neither the root check nor the quit runs.
 				    Log.Info (Tag,"RequestPermission responseCode ERROR");
+				    StoneBridge.Instance.Quit("30000");
 				}	        	
 	        }
 	        catch (System.Exception e)
