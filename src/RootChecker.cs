@@ -39,7 +39,7 @@ public class RootChecker
         try
         {
             InnerUnityEntiny innerRootMsg = JsonUtility.FromJson<InnerUnityEntiny>(message);
-            if ("0".Equals(innerRootMsg.responseCode))
+            if (InnerUnityEntiny.SUCCESS.Equals(innerRootMsg.responseCode))
             {
                 DataCenter.language = innerRootMsg.extra;
                 Log.Info(Tag, "RootCheck responseCode SUCCESS", false);

@@ -68,7 +68,7 @@ public class UINetWork : UIPage
     private void BackBtn()
     {
         Log.Info(Tag, "exit pay", false);
-        StoneBridge.Instance.Quit("30005");
+        StoneBridge.Instance.Quit(Constant.CodeNetError);
     }
 
     public override void SetLanguage()

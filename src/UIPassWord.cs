@@ -476,7 +476,7 @@ public class UIPassWord : UIPage
                 return;
             }
             Log.Info(Tag, resultEntity.responseCode);
-            if ("0".Equals(resultEntity.responseCode))
+            if (InnerUnityEntiny.SUCCESS.Equals(resultEntity.responseCode))
             {
                 Log.Info(Tag, "Call PayInterface Success");
                 DealCallPayInterfaceResult(resultEntity.message);
@@ -706,7 +706,7 @@ public class UIPassWord : UIPage
         try
         {
             InnerUnityEntiny resultEntity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-            if ("0".Equals(resultEntity.responseCode))
+            if (InnerUnityEntiny.SUCCESS.Equals(resultEntity.responseCode))
             {
                 Log.Info(Tag, "QueryPayResult Success");
 
@@ -734,7 +734,7 @@ public class UIPassWord : UIPage
 
                         UIMessageDialog content = UIPage.LoadPage<UIMessageDialog>(null);
 
-                        content.SetContent(tempString, "-1");
+                        content.SetContent(tempString, Constant.CodeCommonError);
                     }
                 }
         }

@@ -589,7 +589,7 @@ public class UIPaying : UIPage
         {
             var wordTip = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_select_pay_channel_first");
             UIMessageDialog dialog = LoadPage<UIMessageDialog>();
-            dialog.SetContent(wordTip, "30000");
+            dialog.SetContent(wordTip, Constant.CodeCancelPay);
         }
         else
         {

@@ -60,7 +60,7 @@ public class UIQuitPay : UIPopWindow
                 {
                     (UIPage.CurrentPage as UIPaying).ReportEvent("iap_payment_cashier_click_back");
                 }
-                StoneBridge.Instance.Quit("30000");
+                StoneBridge.Instance.Quit(Constant.CodeCancelPay);
             };
         }
 

@@ -81,7 +81,7 @@ public class UIRoot : UIPage
     private void RootCancelBtn()
     {
         Log.Info(Tag, "RootCancelBtn");
-        StoneBridge.Instance.Quit("30000");
+        StoneBridge.Instance.Quit(Constant.CodeCancelPay);
     }
 
     public override void SetLanguage()

@@ -44,9 +44,9 @@ namespace VRPayScripts.Pay
             try
             {
                 var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-                // responseCode is compared as the string "0"; a missing field leaves it null and
-                // takes the error branch without throwing, since "0".Equals(null) is false.
-                if ("0".Equals(unity.responseCode))
+                // responseCode is compared with SUCCESS, the string "0"; a missing field leaves it
+                // null and takes the error branch without throwing, since SUCCESS.Equals(null) is false.
+                if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "LoginAccount responseCode SUCCESS");
                     // message carries the service-area flag as text, and only the exact lowercase
@@ -67,7 +67,7 @@ namespace VRPayScripts.Pay
 
                         /** 账号登录成功，但不属于VRPay的服务落地范围,提示 ”您的账号地区与签约应用市场地区不一致，请联系应用市场“ 等内容 */
                         UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                        dialog.SetContent(msg, "30011");
+                        dialog.SetContent(msg, Constant.CodeCountryError);
                     }
                 }
                 else
@@ -78,7 +78,7 @@ namespace VRPayScripts.Pay
 
                     /** 账号登录失败，则提示系统错误，退出收银台. */
                     UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                    dialog.SetContent(msg, "-1");
+                    dialog.SetContent(msg, Constant.CodeCommonError);
                 }
             }
             catch (Exception e)

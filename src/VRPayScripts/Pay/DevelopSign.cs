@@ -41,7 +41,7 @@ namespace VRPayScripts.Pay
             try
             {
                 var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-                if ("0".Equals(unity.responseCode))
+                if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "DevelopSign responseCode SUCCESS");
                         QueryConfigDict.GetInstance().StartQueryDictionary();
@@ -59,11 +59,11 @@ namespace VRPayScripts.Pay
                     // gives -1.
                     if ("1".Equals(unity.message) || "2".Equals(unity.message))
                     {
-                        dialog.SetContent(msg, "30001");
+                        dialog.SetContent(msg, Constant.CodeParamError);
                     }
                     else
                     {
-                        dialog.SetContent(msg, "-1");
+                        dialog.SetContent(msg, Constant.CodeCommonError);
                     }
 
                     // Reported after the dialog opens, with the same localized text as the error

@@ -42,7 +42,7 @@ namespace VRPayScripts.Pay
 	            var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
                 // Only responseCode "0" together with message "true" moves the chain on; every
                 // other reply ends it here.
-                if ("0".Equals(unity.responseCode))
+                if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "CheckServiceLand responseCode SUCCESS");
                     if ("true".Equals(unity.message))

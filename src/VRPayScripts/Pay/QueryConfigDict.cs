@@ -40,7 +40,7 @@ namespace VRPayScripts.Pay
 			try
 			{
 				var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-				if ("0".Equals(unity.responseCode))
+				if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
 				{
 					Log.Info(Tag, "QueryDictionary responseCode SUCCESS");
 
@@ -52,7 +52,7 @@ namespace VRPayScripts.Pay
 
 					string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_pay_fail");
 					UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-					dialog.SetContent(msg, "-1");
+					dialog.SetContent(msg, Constant.CodeCommonError);
 
 
 					ReportBiData.GetInstance()

@@ -41,7 +41,7 @@ namespace VRPayScripts.Pay
             {
                 var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
                 // Any code other than "0", null included, shows the dialog and reports the error.
-                if ("0".Equals(unity.responseCode))
+                if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "QueryGRS responseCode SUCCESS");
 
@@ -53,7 +53,7 @@ namespace VRPayScripts.Pay
 
                     string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_pay_fail");
                     UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                    dialog.SetContent(msg, "-1");
+                    dialog.SetContent(msg, Constant.CodeCommonError);
 
 
                     ReportBiData.GetInstance()

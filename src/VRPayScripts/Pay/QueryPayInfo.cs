@@ -84,7 +84,7 @@ namespace VRPayScripts.Pay
             try
             {
                 var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-                if ("0".Equals(unity.responseCode))
+                if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "GetPayInfo responseCode SUCCESS");
                     try
@@ -105,7 +105,7 @@ namespace VRPayScripts.Pay
 
                     string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_pay_fail");
                     UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                    dialog.SetContent(msg, "-1");
+                    dialog.SetContent(msg, Constant.CodeCommonError);
                     ReportBiData.GetInstance().ExcuteReportErrors(ReportBiData.IAP_PAYMENT_CASHIER, msg);
                 }
             }
@@ -166,7 +166,7 @@ namespace VRPayScripts.Pay
                 string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwvrpay_not_set_pwd");
 
                 UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                dialog.SetContent(msg, "-1");
+                dialog.SetContent(msg, Constant.CodeCommonError);
 
                 ReportBiData.GetInstance().ExcuteReportErrors(ReportBiData.IAP_PAYMENT_CASHIER, msg);
             }
@@ -176,7 +176,7 @@ namespace VRPayScripts.Pay
                 string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwvrpay_vrpay_not_sign");
 
                 UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                dialog.SetContent(msg, "-1");
+                dialog.SetContent(msg, Constant.CodeCommonError);
 
                 ReportBiData.GetInstance().ExcuteReportErrors(ReportBiData.IAP_PAYMENT_CASHIER, msg);
             }
@@ -187,7 +187,7 @@ namespace VRPayScripts.Pay
                 string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwvrpay_pay_amount_overflow");
 
                 UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                dialog.SetContent(msg, "-1");
+                dialog.SetContent(msg, Constant.CodeCommonError);
                 ReportBiData.GetInstance().ExcuteReportErrors(ReportBiData.IAP_PAYMENT_CASHIER, msg);
             }
             else

@@ -34,7 +34,7 @@ namespace VRPayScripts.Pay
             try
             {
                 var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-                if ("0".Equals(unity.responseCode) == true)
+                if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "QueryPayResult Success");
                     var eventCode = JsonUtility.FromJson<VRPayScripts.Common.EventCode>(unity.message);
@@ -52,7 +52,7 @@ namespace VRPayScripts.Pay
                             UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
                             // returnDesc from the reply is shown as it comes, not a localized
                             // resource like the other error dialogs.
-                            dialog.SetContent(eventCode.returnDesc, "-1");
+                            dialog.SetContent(eventCode.returnDesc, Constant.CodeCommonError);
                         }
                     }
                 }

@@ -40,7 +40,7 @@ namespace VRPayScripts.Pay
             try
             {
 	            var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-                if ("0".Equals(unity.responseCode))
+                if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "QueryVRSignedShip responseCode SUCCESS");
                     DevelopSign.GetInstance().StartDevelopSign();
@@ -50,7 +50,7 @@ namespace VRPayScripts.Pay
                     Log.Info(Tag, "QueryVRSignedShip responseCode ERROR");
                     string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_pay_fail");
                     UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                    dialog.SetContent(msg, "-1");
+                    dialog.SetContent(msg, Constant.CodeCommonError);
                     // Reported after the dialog opens, with the dialog's own text as the error
                     // tip.
                     ReportBiData.GetInstance()

@@ -40,7 +40,7 @@ namespace VRPayScripts.Pay
             try
             {
 	            var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-                if ("0".Equals(unity.responseCode))
+                if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "QueryWalletInfo responseCode SUCCESS");
                     QueryVRSignedShip.GetInstance().StartQueryVRSignedShip();
@@ -50,7 +50,7 @@ namespace VRPayScripts.Pay
                     Log.Info(Tag, "QueryWalletInfo responseCode ERROR");
                     string msg = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_pay_fail");
                     UIMessageDialog dialog = UIPage.LoadPage<UIMessageDialog>();
-                    dialog.SetContent(msg, "-1");
+                    dialog.SetContent(msg, Constant.CodeCommonError);
                     ReportBiData.GetInstance()
                         .ExcuteReportErrors(ReportBiData.IAP_PAYMENT_CASHIER, msg);
                 }

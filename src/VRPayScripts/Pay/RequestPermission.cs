@@ -38,7 +38,7 @@ namespace VRPayScripts.Pay
 	        try
 	        {
 		        var unity = JsonUtility.FromJson<InnerUnityEntiny>(message);
-				if ("0".Equals(unity.responseCode))
+				if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
 				{
 				    Log.Info (Tag,"RequestPermission responseCode SUCCESS");
 				    // Example: a reply of "0#-1" splits into "0" and "-1", and the "-1" clears
@@ -46,9 +46,8 @@ namespace VRPayScripts.Pay
 				    // below.
 				    var permissions = unity.message.Split('#');
                     bool flag = true;
-                    var ERROR = "-1";
                     foreach (var p in permissions) {
-                        if(ERROR.Equals(p)) {
+                        if(InnerUnityEntiny.ERROR.Equals(p)) {
                             flag = false;
                             break;
                         }
@@ -63,7 +62,7 @@ namespace VRPayScripts.Pay
 					{
 						Log.Info (Tag,"Permission refuse and exit pay");
 						//退出收银台
-						StoneBridge.Instance.Quit("30000");
+						StoneBridge.Instance.Quit(Constant.CodeCancelPay);
 					}
 
 					
@@ -72,7 +71,7 @@ namespace VRPayScripts.Pay
 				else
 				{
 				    Log.Info (Tag,"RequestPermission responseCode ERROR");
-				    StoneBridge.Instance.Quit("30000");
+				    StoneBridge.Instance.Quit(Constant.CodeCancelPay);
 				}	        	
 	        }
 	        catch (System.Exception e)
