@@ -18,7 +18,7 @@ public class LanguageJudge
         char[] ch = str.ToCharArray();
         for (int i = 0; i < ch.Length; i++)
         {
-            if ((int)ch[i] >= 0x4e00 && (int)ch[i] <= 0x9fbb)
+            if (ch[i] >= 0x4e00 && ch[i] <= 0x9fbb)
                 return true;
 
         }

@@ -208,8 +208,7 @@ public class UIPaying : UIPage
             if (File.Exists(path))
             {
                 byte[] data = File.ReadAllBytes(path);
-                string data2 = Encoding.UTF8.GetString(data);
-                BankCardData result = JsonUtility.FromJson<BankCardData>(data2);
+                BankCardData result = JsonUtility.FromJson<BankCardData>(Encoding.UTF8.GetString(data));
                 if (result != null)
                 {
                     payTypeEntityList = new List<PayTypeEntity>();

@@ -59,8 +59,7 @@ public class UIPrivate : UIPopWindow
         }
         else if (Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            string path = AssetBundleMgr.FindObject<TextAsset>("jsons.unity3d", "privacy_zh_Hans_CN").text;
-            SetContent(path);
+            SetContent(AssetBundleMgr.FindObject<TextAsset>("jsons.unity3d", "privacy_zh_Hans_CN").text);
         }
 
         HVRController.SwipeUpEvent += this.TouchSwipeUp;
@@ -107,7 +106,7 @@ public class UIPrivate : UIPopWindow
         mainPage.Model.SetActive(true);
         if (UIPage.CurrentPage is UIPaying)
         {
-            ((UIPage.CurrentPage as UIPaying)).ReuseTouchEvent();
+            (UIPage.CurrentPage as UIPaying).ReuseTouchEvent();
         }
         };
         view.backButton.isChangeScale = true;

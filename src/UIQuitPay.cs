@@ -18,7 +18,6 @@ public class UIQuitPay : UIPopWindow
 {
     private const string TAG = "UIQuitPay";
     private QuitPayView view;
-    static Action<ButtonEx, object> ba;
 
     public UIQuitPay() { }
 

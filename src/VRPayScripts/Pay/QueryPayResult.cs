@@ -37,11 +37,11 @@ namespace VRPayScripts.Pay
                 if (InnerUnityEntiny.SUCCESS.Equals(unity.responseCode))
                 {
                     Log.Info(Tag, "QueryPayResult Success");
-                    var eventCode = JsonUtility.FromJson<VRPayScripts.Common.EventCode>(unity.message);
+                    var eventCode = JsonUtility.FromJson<EventCode>(unity.message);
                     // A null EventCode falls through and nothing is shown.
                     if (eventCode != null)
                     {
-                        if (eventCode.eventFlag == true)
+                        if (eventCode.eventFlag)
                         {
                             Log.Info(Tag, "PayResultImpl onActiveEvent success");
                             UIPage.LoadPage<UIPaySuccess>();
