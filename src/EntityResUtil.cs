@@ -41,10 +41,10 @@ public class EntityResUtil
         if (payType == null) return null;
 
         var iconName = GetName(payType);
-        Sprite dot;
-        if (iconDic.TryGetValue(iconName, out dot))
+        Sprite icon;
+        if (iconDic.TryGetValue(iconName, out icon))
         {
-            return dot;
+            return icon;
         }
 
         return null;

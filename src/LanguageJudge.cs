@@ -6,7 +6,7 @@ using UnityEngine;
  */
 public class LanguageJudge
 {
-    private static string deleteSpace = "\u00A0"; //特殊空格 U+00A0
+    private static string noBreakSpace = "\u00A0"; //特殊空格 U+00A0
 
     public LanguageJudge()
     {
@@ -32,7 +32,7 @@ public class LanguageJudge
         bool isChinese = IsContainChinese(content);
         if (isChinese)
         {
-            return content.Replace(" ", deleteSpace);
+            return content.Replace(" ", noBreakSpace);
         }
         return content;
     }

@@ -31,5 +31,5 @@ public class PayingView
     /*channelSelect*/
     public ScrollView scrollView;
     public RectTransform itemTemplate;
-    public Text itemGages;
+    public Text itemTemplateText;
 }

@@ -19,7 +19,7 @@ public class UIMessageDialog : LightCore.UIPage
     private MessageDialogView view;
     private string _messageContent = string.Empty;
     private static readonly int extralHeight = 154;//the height showing the confirm button and the space between button and text
-    private bool rootContentFlag = false;
+    private bool hasContent = false;
     private string _errorCode;
     private static bool needChangeHeight = false;
     private const string no_breaking_space = "\u00A0";
@@ -35,7 +35,7 @@ public class UIMessageDialog : LightCore.UIPage
         }
         InitElement(this.Model.transform);
         InitEvent();
-        rootContentFlag = false;
+        hasContent = false;
     }
 
     private void InitElement(Transform tfm)
@@ -50,7 +50,7 @@ public class UIMessageDialog : LightCore.UIPage
     /// </summary>
     public override void Update()
     {
-        if (rootContentFlag && view._textPrompt != null)
+        if (hasContent && view._textPrompt != null)
         {
             view._textPrompt.text = _messageContent;
             float height = view._textPrompt.preferredHeight + extralHeight;
@@ -84,7 +84,7 @@ public class UIMessageDialog : LightCore.UIPage
     {
         content = LanguageJudge.DeleteSpaceOfChinese(content);
         _messageContent = content;
-        rootContentFlag = true;
+        hasContent = true;
         this._errorCode = errorCode;
         view._textPrompt.text = _messageContent;
         float height = view._textPrompt.preferredHeight + extralHeight;
@@ -101,6 +101,6 @@ public class UIMessageDialog : LightCore.UIPage
         base.Dispose();
 
         _messageContent = string.Empty;
-        rootContentFlag = false;
+        hasContent = false;
     }
 }

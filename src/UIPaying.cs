@@ -224,7 +224,7 @@ public class UIPaying : UIPage
         var type = ElementGet.GetItemByPath<Transform>(tf.transform, "PayType", TAG);
         view.scrollView = ElementGet.GetItemByPath<ScrollView>(type, "ScrollView", TAG);
         view.itemTemplate = ElementGet.GetItemByPath<RectTransform>(type, "PayTypeItem", TAG);
-        view.itemGages = ElementGet.GetItemByPath<Text>(view.itemTemplate, "payDisplay", TAG);
+        view.itemTemplateText = ElementGet.GetItemByPath<Text>(view.itemTemplate, "payDisplay", TAG);
 
         itemDatas = new List<ItemData>(payTypeEntityList.Count);
         PayTypeListDeal();
@@ -325,15 +325,15 @@ public class UIPaying : UIPage
             } else if (displayResult.Contains("(")) {
                 displayResult = displayResult.Replace("(", " (");
             }
-            view.itemGages.text = displayResult;
+            view.itemTemplateText.text = displayResult;
         } else {
-            view.itemGages.text = data.entity.displayName + " (" + platformText + ")";
+            view.itemTemplateText.text = data.entity.displayName + " (" + platformText + ")";
         }
 
         float height = itemInitHeight;
-        if (view.itemGages.preferredHeight > itemInitHeight)
+        if (view.itemTemplateText.preferredHeight > itemInitHeight)
         {
-            height = view.itemGages.preferredHeight + itemExtraHeight;
+            height = view.itemTemplateText.preferredHeight + itemExtraHeight;
         }
         else
         {

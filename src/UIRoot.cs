@@ -88,11 +88,11 @@ public class UIRoot : UIPage
     {
         Log.Info(Tag, "SetLanguage Start");
         string title = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_note");
-        string rootConnect = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwvrpay_pay_root_tips", "hwpay_channel_title_overseas");
+        string rootContent = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwvrpay_pay_root_tips", "hwpay_channel_title_overseas");
 
         //存在中文改为单个空格
-        var isContainChinese = LanguageJudge.IsContainChinese(rootConnect);
-        var connect = isContainChinese ? rootConnect.Replace(" ", "\u00A0") : rootConnect;
+        var isContainChinese = LanguageJudge.IsContainChinese(rootContent);
+        var content = isContainChinese ? rootContent.Replace(" ", "\u00A0") : rootContent;
 
         string rootContinue = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_continue");
         string rootCancel = StoneBridge.Instance.StartCommandSync("ACTION_RESOURCE_LOADER", "hwpay_exitpay_no");
@@ -101,9 +101,9 @@ public class UIRoot : UIPage
             view._textRootTitle.text = title;
         }
 
-        if (view._textRootContent != null && !string.IsNullOrEmpty(connect))
+        if (view._textRootContent != null && !string.IsNullOrEmpty(content))
         {
-            view._textRootContent.text = connect;
+            view._textRootContent.text = content;
         }
 
         if (view._textRootContinue != null && !string.IsNullOrEmpty(rootContinue))

@@ -42,18 +42,18 @@ namespace VRPayScripts.Pay
 				{
 				    Log.Info (Tag,"RequestPermission responseCode SUCCESS");
 				    // Example: a reply of "0#-1" splits into "0" and "-1", and the "-1" clears
-				    // flag and stops the scan. A null message throws here and is caught and logged
+				    // granted and stops the scan. A null message throws here and is caught and logged
 				    // below.
 				    var permissions = unity.message.Split('#');
-                    bool flag = true;
+                    bool granted = true;
                     foreach (var p in permissions) {
                         if(InnerUnityEntiny.ERROR.Equals(p)) {
-                            flag = false;
+                            granted = false;
                             break;
                         }
                     }
                     
-					if(flag)
+					if(granted)
 					{
 						//继续检查底层病毒
 						RootChecker.GetInstance().StartRootCheck();
