@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using VRPayScripts.Pay;
 using Xunit;
 
-/// <summary>The rules, branches and error paths the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths the features rest on.</summary>
 public class RuleTests : CashierTest
 {
     private void Reply(string method, string json)

@@ -19,8 +19,8 @@ internal class Counted : RefCounter
     }
 }
 
-/// <summary>One test for each job of the plan, run from the start as the headset runs it.</summary>
-public class JobTests : CashierTest
+/// <summary>One test for each feature of the cashier, run from the start as the headset runs it.</summary>
+public class FeatureTests : CashierTest
 {
     private const string PaidForTests = "{\"eventFlag\":true,\"returnCode\":\"0\",\"returnDesc\":\"\"}";
 
@@ -33,7 +33,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job01_StartLoadsBundlesSendsTheRootCheckAndTicksTimers()
+    public void StartLoadsBundlesSendsTheRootCheckAndTicksTimers()
     {
         Start();
         Run("wait 0.5");
@@ -44,7 +44,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job02_RootCheckResultSetsTheLanguageAndOpensTheRootPage()
+    public void RootCheckResultSetsTheLanguageAndOpensTheRootPage()
     {
         Start(w => { w["rooted"] = true; w["language"] = "zh_tw-TW"; });
         Run("wait 0.1");
@@ -55,7 +55,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job03_RootedDevicePageContinuesOrCancels()
+    public void RootedDevicePageContinuesOrCancels()
     {
         Start(w => { w["rooted"] = true; w["language"] = "zh_cn-CN"; });
         Run("wait 0.1");
@@ -74,7 +74,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job04_LoadingPageShowsItsTipAndTurnsTheSpinner()
+    public void LoadingPageShowsItsTipAndTurnsTheSpinner()
     {
         Start();
         headset.Frame();
@@ -89,7 +89,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job05_SignInOutsideTheServiceAreaShowsDialog30011()
+    public void SignInOutsideTheServiceAreaShowsDialog30011()
     {
         Start(w => w["inServiceArea"] = false);
         Run("wait 0.1");
@@ -101,7 +101,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job06_CheckoutChainRunsInOrderAndAFailureShowsPayFailed()
+    public void CheckoutChainRunsInOrderAndAFailureShowsPayFailed()
     {
         Start();
         Run("wait 0.1");
@@ -117,7 +117,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job07_CashierDataWithoutAPasswordShowsItsDialog()
+    public void CashierDataWithoutAPasswordShowsItsDialog()
     {
         Start(w => w["cashier"]["isSetPW"] = "false");
         Run("wait 0.1");
@@ -128,7 +128,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job08_CashierPageShowsTheOrderAndSelectsUsableChannels()
+    public void CashierPageShowsTheOrderAndSelectsUsableChannels()
     {
         StartCashier();
         string screen = Screen;
@@ -152,7 +152,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job09_PayButtonOpensThePasswordPageOrAsksForAChannel()
+    public void PayButtonOpensThePasswordPageOrAsksForAChannel()
     {
         StartCashier();
         Run("click PayType/Button");
@@ -168,7 +168,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job10_QuitDialogLeavesOrStays()
+    public void QuitDialogLeavesOrStays()
     {
         StartCashier();
         Run("click PayMessage/ButtonBack");
@@ -186,7 +186,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job11_UserAgreementScrollsAndGivesTheSwipeBack()
+    public void UserAgreementScrollsAndGivesTheSwipeBack()
     {
         StartCashier();
         Run("click ProtocolLink");
@@ -210,7 +210,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job12_PrivacyStatementShowsTwoPartsAndScrolls()
+    public void PrivacyStatementShowsTwoPartsAndScrolls()
     {
         StartCashier();
         Run("click PrivateLink");
@@ -229,7 +229,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job13_SwipeScrollsTheChannelList()
+    public void SwipeScrollsTheChannelList()
     {
         StartCashier();
         var list = Get<ScrollView>("Paying/PayingTfm/PayType/ScrollView");
@@ -240,7 +240,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job14_PasswordPageFillsDotsAndCancelsBackToTheCashier()
+    public void PasswordPageFillsDotsAndCancelsBackToTheCashier()
     {
         StartCashier();
         Run("click PayTypeItem1/ItemBtn", "click PayType/Button");
@@ -265,7 +265,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job15_SixthDigitSendsThePaymentAndQueriesItsResult()
+    public void SixthDigitSendsThePaymentAndQueriesItsResult()
     {
         PayWithRightPassword();
 
@@ -275,7 +275,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job16_PayResultOpensTheSuccessPageOrTheUnpaidDialog()
+    public void PayResultOpensTheSuccessPageOrTheUnpaidDialog()
     {
         PayWithRightPassword(PaidForTests);
         Assert.Contains("PaySuccess/TextPayHint: Payment successful", Screen);
@@ -286,7 +286,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job17_SuccessPageReportsTheResultOrShowsNoNetwork()
+    public void SuccessPageReportsTheResultOrShowsNoNetwork()
     {
         PayWithRightPassword(PaidForTests);
         Assert.Contains("PaySuccess/TextAmount: ¥25.00", Screen);
@@ -301,7 +301,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job18_MessageDialogKeepsChineseWordsTogetherAndFitsItsContent()
+    public void MessageDialogKeepsChineseWordsTogetherAndFitsItsContent()
     {
         Start(w => { w["language"] = "zh_cn-CN"; w["cashier"]["isVRSign"] = "false"; w["cashier"]["isBindBankCard"] = "false"; });
         Run("wait 0.1");
@@ -318,7 +318,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job19_NoNetworkPageReportsAndExits30005()
+    public void NoNetworkPageReportsAndExits30005()
     {
         Start();
         Run("network off");
@@ -331,7 +331,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job20_QuitHandsTheExitCodeToTheWallet()
+    public void QuitHandsTheExitCodeToTheWallet()
     {
         StartCashier();
         StoneBridge.Instance.Quit("30001");
@@ -341,7 +341,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job21_AnalyticsSendEveryFieldWithUnsetOnesEmpty()
+    public void AnalyticsSendEveryFieldWithUnsetOnesEmpty()
     {
         StartCashier();
         Run("click PayType/Button");
@@ -351,7 +351,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job22_ButtonsTintOnHoverAndSoundOnClick()
+    public void ButtonsTintOnHoverAndSoundOnClick()
     {
         Start(w => w["rooted"] = true);
         Run("wait 0.1");
@@ -380,7 +380,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job23_HomeButtonHeldMovesThePanelAndAShortPressIsADot()
+    public void HomeButtonHeldMovesThePanelAndAShortPressIsADot()
     {
         Start();
         Run("wait 0.5");
@@ -400,7 +400,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job24_BatteryIconShowsTheControllerLevel()
+    public void BatteryIconShowsTheControllerLevel()
     {
         Start();
         headset.controller.batteryLevel = 60;
@@ -411,7 +411,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job25_LogsAndErrorsGoToTheNativeLog()
+    public void LogsAndErrorsGoToTheNativeLog()
     {
         Start();
         var log = CaptureLog();
@@ -425,7 +425,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job26_EditorTestPageOpensEachPage()
+    public void EditorTestPageOpensEachPage()
     {
         Start(android: false);
         Run("wait 0.1");
@@ -439,7 +439,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job27_PermissionRequestChecksRootOrExits()
+    public void PermissionRequestChecksRootOrExits()
     {
         Start();
         RequestPermission.GetInstance().StartRequestPermission();
@@ -460,7 +460,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job28_ServiceAreaCheckStartsGrsOnlyInTheArea()
+    public void ServiceAreaCheckStartsGrsOnlyInTheArea()
     {
         StartCashier();
         Sent.Clear();
@@ -477,7 +477,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job29_PayResultPresenterShowsSuccessOrTheUnpaidDialog()
+    public void PayResultPresenterShowsSuccessOrTheUnpaidDialog()
     {
         StartCashier();
         QueryPayResult.GetInstance().StartQueryPayResult();
@@ -492,7 +492,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job30_TimerWaitsItsDelayThenCountsToItsDuration()
+    public void TimerWaitsItsDelayThenCountsToItsDuration()
     {
         Start();
         EngineHost.Step(0.25f);
@@ -512,7 +512,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job31_EventsReachTheirRegisteredCallbacks()
+    public void EventsReachTheirRegisteredCallbacks()
     {
         var received = new System.Collections.Generic.List<object>();
         Action<object> callback = o => received.Add(o);
@@ -525,7 +525,7 @@ public class JobTests : CashierTest
     }
 
     [Fact]
-    public void Job32_RefCounterCallsOnNoRefAtZero()
+    public void RefCounterCallsOnNoRefAtZero()
     {
         var counted = new Counted();
         counted.Retain();
